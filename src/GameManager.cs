@@ -139,6 +139,7 @@ public class GameManager : MonoBehaviour {
         audioManager = audioManagerInstance;
 
         map = mapObject;
+        harvesters.Clear();
         mapManager = mapManagerObject;
         enemiesPerWave = enemiesPerWaveInstance;
         callOutManager = callOutManagerInstance;
@@ -219,6 +220,7 @@ public class GameManager : MonoBehaviour {
 
         CheckRadiationBoundary();
         UpdateTimeBonus();
+        RegainHealth();
 
         // Eases the current speed 10% of the way toward the target each physics step. Going 10000
         // to 18000 gives 10800, then 11520, and so on, so boosting ramps up and down smoothly.

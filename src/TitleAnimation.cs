@@ -19,6 +19,7 @@ public class TitleAnimation : MonoBehaviour {
 		// scales in after 1.25 s.
 		iTween.ValueTo(this.gameObject, iTween.Hash("from", 0f, "to", 1f, "time", 1.75f, "delay", 0.7f, "onupdatetarget", gameObject, "onupdate", "ValueUpdate"));
 		AnimateLight();
+		Social.localUser.Authenticate(ProcessAuthentication);
 		foreach(GameObject obj in content)
 			iTween.ScaleTo(obj, iTween.Hash("scale", new Vector3(1, 1, 1), "time", 1f, "delay", 1.25f));
 	}

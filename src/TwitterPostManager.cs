@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Survives scene loads; posts the score through a tweet link.
+/// </summary>
+public class TwitterPostManager : Singleton<TwitterPostManager> {
+
+	void Awake(){
+		DontDestroyOnLoad(transform.gameObject);
+	}
+
+	public void PostScoreToTwitter(){
+		string text = "I scored " + GameManager.score.ToString("#,##0") + " playing Drone Defender, the official mobile app for the movie \"Starward\".";
+		Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(text));
+	}
+}
