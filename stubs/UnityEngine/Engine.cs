@@ -88,6 +88,7 @@ namespace UnityEngine {
 			queuedKeys.Clear();
 			Time.timeScale = 1;
 			Application.targetFrameRate = 30;
+			Random.seed = 0;
 			PlayerPrefs.DeleteAll();
 		}
 
