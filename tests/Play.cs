@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 
@@ -20,6 +21,13 @@ static class Play {
 			Engine.Frame();
 	}
 
+	// Runs frames until done holds, at most max; tells whether it came.
+	public static bool Until(Func<bool> done, int max) {
+		for(int i = 0; i < max && !done(); i++)
+			Engine.Frame();
+		return done();
+	}
+
 	public static void Command(string line) {
 		Program.Command(line);
 	}
@@ -27,6 +35,10 @@ static class Play {
 	// The active object of that name, else any.
 	public static GameObject Find(string name) {
 		return Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? Engine.Objects.First(o => o.name == name);
+	}
+
+	public static bool Has(string name) {
+		return Engine.Objects.Exists(o => o.name == name);
 	}
 
 	public static T Get<T>(string name) where T : Component {
