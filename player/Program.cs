@@ -14,8 +14,6 @@ public static class Program {
 	const int buttonFinger = 1;		// the finger on NGUI buttons, so a button can be held while swiping
 
 	public static void Main() {
-		Screen.width = 1024;
-		Screen.height = 768;
 		if(File.Exists(prefsFile))
 			PlayerPrefs.Load(prefsFile);
 		MakeSurvivors();

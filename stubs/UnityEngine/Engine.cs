@@ -19,7 +19,7 @@ namespace UnityEngine {
 		static List<Touch> queuedTouches = new List<Touch>();
 		static HashSet<KeyCode> queuedKeys = new HashSet<KeyCode>();
 		static double fixedAccumulator;
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
 		public static List<GameObject> Objects { get { return objects; } }
 
@@ -157,7 +157,7 @@ namespace UnityEngine {
 
 		internal static void Invoke(Component target, string name, object arg, bool message) {
 			Type type = target.GetType();
-			string key = type.FullName + "." + name + (message && arg != null ? "/1" : "");
+			var key = (type, name, message && arg != null);
 			MethodInfo method;
 			if(!methods.TryGetValue(key, out method)) {
 				for(Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)

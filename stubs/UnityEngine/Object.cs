@@ -32,7 +32,7 @@ namespace UnityEngine {
 		}
 
 		public static Object FindObjectOfType(Type type) {
-			foreach(Component c in Engine.components.ToArray())
+			foreach(Component c in Engine.components)
 				if(type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy) return c;
 			return null;
 		}

@@ -74,9 +74,7 @@ public class iTween : MonoBehaviour {
 			else points.Add(t.kind == "moveby" ? Position(t.local) + (Vector3)a["amount"] : (Vector3)a["position"]);
 			t.points = points.ToArray();
 			if(a["speed"] != null) {
-				float length = 0;
-				for(int i = 1; i < t.points.Length; i++) length += Vector3.Distance(t.points[i - 1], t.points[i]);
-				t.time = length / Number(a, "speed", 1);
+				t.time = PathLength(t.points) / Number(a, "speed", 1);
 			}
 			break;
 		case "scale":
@@ -125,11 +123,15 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	// Position along the polyline at fraction p of its length.
-	static Vector3 PathPoint(Vector3[] points, float p) {
+	static float PathLength(Vector3[] points) {
 		float length = 0;
 		for(int i = 1; i < points.Length; i++) length += Vector3.Distance(points[i - 1], points[i]);
-		float left = length * p;
+		return length;
+	}
+
+	// Position along the polyline at fraction p of its length.
+	static Vector3 PathPoint(Vector3[] points, float p) {
+		float left = PathLength(points) * p;
 		for(int i = 1; i < points.Length; i++) {
 			float segment = Vector3.Distance(points[i - 1], points[i]);
 			if(left <= segment && segment > 0) return points[i - 1] + (points[i] - points[i - 1]) * (left / segment);
