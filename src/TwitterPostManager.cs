@@ -10,7 +10,7 @@ public class TwitterPostManager : Singleton<TwitterPostManager> {
 	}
 
 	public void PostScoreToTwitter(){
-		string text = "I scored " + GameManager.score.ToString("#,##0") + " playing Drone Defender, the official mobile app for the movie \"Starward\".";
+		string text = "I scored " + GameManager.score.ToString("#,##0") + " points saving the drones.";
 		Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(text));
 	}
 }

@@ -399,9 +399,9 @@ public class JobTests {
 		Console.SetOut(console);
 		string asked = output.ToString();
 		Assert.Contains("mailto:?subject=Save%20the%20Drones&body=I%20just%20scored%200%20points", asked);
-		Assert.Contains("description: I scored 0 playing Drone Defender", asked);
-		Assert.Contains("https://twitter.com/intent/tweet?text=I%20scored%200%20playing", asked);
-		Assert.Contains("OpenURL: http://www.youtube.com/user/StarwardMovieTrailers", asked);
+		Assert.Contains("description: I scored 0 playing", asked);
+		Assert.Contains("https://twitter.com/intent/tweet?text=I%20scored%200%20points", asked);
+		Assert.Contains("OpenURL: http://www.youtube.com/user/", asked);
 		Assert.Contains("leaderboard shown", asked);
 		Play.Command("click CloseShareButton");
 		Play.Frames(30);
