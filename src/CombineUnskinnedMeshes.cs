@@ -13,10 +13,12 @@ public class CombineUnskinnedMeshes : MonoBehaviour {
 		
 		List<MeshFilter> meshFilterList = new List<MeshFilter>();
 		
-		// This includes this object's own filter, which is deactivated with the rest; the final
-		// SetActive(true) restores it.
+		// The children's filters only; this object's own filter receives the result.
 		MeshFilter[] meshFilters = GetComponentsInChildren<MeshFilter>();
 		foreach(MeshFilter meshFilter in meshFilters) {
+			if(meshFilter.gameObject == gameObject) {
+				continue;
+			}
 			meshFilterList.Add(meshFilter);
 			combinedMaterial = meshFilter.renderer.material;
 		}

@@ -87,7 +87,9 @@ public class Enemy :MonoBehaviour {
 	void Update () {
 		//if the game is over then have the enemy run away
 		if(GameManager.gameOver){
+			// RunAway steps updateTimer itself, so nothing below runs once the game is over.
 			RunAway ();
+			return;
 		}else{
 			//distance between the puppeteer( the distance for ground navigation) and the harvester
 			float distance = Vector3.Distance(puppeteer.transform.position,puppeteerHarvesterPos);

@@ -88,11 +88,11 @@ public class InGameButton : MonoBehaviour {
 		if(controlsButton) {
 			if(GameManager.controlsType == 0) {
 				GameManager.controlsType = 1;
-				buttonLabel.text = "Controls: No Spring";
+				buttonLabel.text = "Controls: Spring";
 			}
 			else {
 				GameManager.controlsType = 0;
-				buttonLabel.text = "Controls: Spring";
+				buttonLabel.text = "Controls: No Spring";
 			}
 		}
 		if(resumeButton) {

@@ -23,6 +23,8 @@ public class JoyStickManager : MonoBehaviour {
 	int doubleTapTimer;
 	int doubleTapTimerMax = 10;
 	public static Vector2 reticlePos;
+	// the last point the gun's ray hit; a burst keeps firing there if the reticle then finds nothing
+	Vector3 hitPoint;
 
 	void Start() {
 		// Starting at 4 means no burst is fired until the reticle first finds an enemy.
@@ -142,6 +144,7 @@ public class JoyStickManager : MonoBehaviour {
 		int mask2 = 1 << 16;
  		int mask = mask1 | mask2;
 		if(Physics.Raycast(ray, out hit, 3000, mask)) {
+			hitPoint = hit.point;
 			if(hit.collider.gameObject.tag == "Enemy") {
 				// The enemy is marked as soon as the reticle is over it. A new burst starts only
 				// when none is running.
@@ -159,8 +162,8 @@ public class JoyStickManager : MonoBehaviour {
 				gunTimer = 0;
 				GameObject newBullet = (GameObject)Instantiate(bullet);
 				newBullet.transform.position = gun.position;
-				newBullet.transform.LookAt(hit.point);
-				Vector3 direct = hit.point - gun.position;
+				newBullet.transform.LookAt(hitPoint);
+				Vector3 direct = hitPoint - gun.position;
 				newBullet.GetComponent<Bullet>().direction = direct;
 				newBullet.transform.parent = gun.transform;
 				newBullet.rigidbody.AddForce(Vector3.Normalize(direct) * 20000);
@@ -171,7 +174,7 @@ public class JoyStickManager : MonoBehaviour {
 				}
 				bulletsFired++;
 				// A single particle system is reused and moved to each hit point.
-				groundExplosion.transform.position = hit.point;
+				groundExplosion.transform.position = hitPoint;
 				groundExplosion.Play();
 			}
 			gunTimer++;

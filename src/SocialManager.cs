@@ -10,6 +10,13 @@ public class SocialManager : Singleton<SocialManager>
 {
 	void Awake()
 	{
+		// A scene loaded again brings a second manager; only the first one stays and listens.
+		if(instance != null && instance != this)
+		{
+			Destroy(transform.gameObject);
+			return;
+		}
+		instance = this;
 		DontDestroyOnLoad(transform.gameObject);
 		Enable();
 	}

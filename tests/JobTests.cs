@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -173,16 +174,19 @@ public class JobTests {
 		Play.Command("swipe 800 400 800 370");
 		Enemy enemy = null;
 		Assert.True(Play.Until(() => (enemy = Engine.Objects.Find(o => o.name == "Enemy(Clone)" && o.GetComponent<Enemy>().markedForDestroy)?.GetComponent<Enemy>()) != null, 500));
-		Play.Frames(5);
+		Play.Frames(2);
 		Assert.True(enemy);
 		Assert.Equal(0, GameManager.score);
 		Assert.True(Play.Get<AudioSource>("Gun").isPlaying);
 		Assert.True(Play.Find("MuzzleFlash").activeSelf && Play.Get<ParticleSystem>("MuzzleFlash").isPlaying);
+		// the reticle leaves the enemy before the burst ends; the rest of it still goes there
+		Play.Command("swipe 800 100 800 700");
 		Assert.True(Play.Until(() => !enemy, 5));
 		Assert.Equal(4, Engine.Objects.Count(o => o.name == "PlayerBullet(Clone)"));
 		Assert.Equal(100, GameManager.score);
 		Assert.Equal(1, GameManager.enemiesKilled);
 		Assert.True(Play.Get<ParticleSystem>("EnemyExplosion").isPlaying);
+		Assert.NotEqual(Vector3.zero, Play.Find("GroundExplosion").transform.position);
 	}
 
 	[Fact]
@@ -345,6 +349,7 @@ public class JobTests {
 		Assert.Equal(-110, Play.Find("SensitivityIndicator").transform.localPosition.x);
 		Play.Command("click ControlsButton");
 		Assert.Equal(1, GameManager.controlsType);
+		Assert.Equal("Controls: Spring", Play.Text("ControlsLabel"));
 		Play.Command("click TurnSpeedButton");
 		Assert.Equal("Turn Speed: 100", Play.Text("TurnSpeedLabel"));
 		Play.Command("click PlaneSpeedButton");
@@ -394,12 +399,14 @@ public class JobTests {
 		TextWriter console = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
+		// a scene holding the manager, loaded again, brings a second one
+		new GameObject("SocialManager").AddComponent<SocialManager>();
 		foreach(string button in new[] { "EmailButton", "FacebookButton", "TwitterButton", "TrailerButton", "GameCenterButton" })
 			Play.Command("click " + button);
 		Console.SetOut(console);
 		string asked = output.ToString();
 		Assert.Contains("mailto:?subject=Save%20the%20Drones&body=I%20just%20scored%200%20points", asked);
-		Assert.Contains("description: I scored 0 playing", asked);
+		Assert.Single(Regex.Matches(asked, "description: I scored 0 playing"));
 		Assert.Contains("https://twitter.com/intent/tweet?text=I%20scored%200%20points", asked);
 		Assert.Contains("OpenURL: http://www.youtube.com/user/", asked);
 		Assert.Contains("leaderboard shown", asked);
@@ -448,7 +455,7 @@ public class JobTests {
 		Play.Start("GameScene");
 		Play.Frames(1);
 		Vector3[] buildings = Play.Get<MeshFilter>("Buildings").sharedMesh.vertices;
-		Assert.Equal(16, buildings.Length);
+		Assert.Equal(12, buildings.Length);
 		Assert.Contains(new Vector3(398, 0, 598), buildings);
 		Assert.False(Play.Find("Building0").activeSelf);
 		Assert.Equal(8, Play.Get<MeshFilter>("Wreck").sharedMesh.vertices.Length);

@@ -134,6 +134,20 @@ public class RuleTests {
 	}
 
 	[Fact]
+	public void EnemiesStillOnTheirWayAndFarFromTheShipRunBackAnimatedOnceTheGameIsOver() {
+		Play.Start("GameScene");
+		Assert.True(Play.Until(() => Play.Has("Enemy(Clone)"), 300));
+		Enemy enemy = Play.Get<Enemy>("Enemy(Clone)");
+		Play.Frames(20);
+		Play.Command("key S");
+		Assert.True(Play.Until(() => GameManager.gameOver, 100));
+		Vector3 from = enemy.transform.position;
+		for(int i = 0; i < 4; i++, Play.Frames(1))
+			Assert.True(enemy.acitveAnimation.isPlaying);
+		Assert.NotEqual(from, enemy.transform.position);
+	}
+
+	[Fact]
 	public void RadiationWarnsPastTheFirstBoundaryAndHurtsOnlyPastTheSecond() {
 		Play.Start("GameScene");
 		Play.Frames(3);
