@@ -13,8 +13,7 @@ public class PagePanelManager : MonoBehaviour
 	private void Start()
 	{
 		pagePositioners = GetComponentsInChildren<PagePositioner>();
-		PagePositioner[] array = pagePositioners;
-		foreach (PagePositioner pagePositioner in array)
+		foreach (PagePositioner pagePositioner in pagePositioners)
 		{
 			pagePositioner.gameObject.SetActive(false);
 		}
@@ -24,7 +23,7 @@ public class PagePanelManager : MonoBehaviour
 	}
 	public void ChangePages(PagePositioner pagePositioner)
 	{
-		if ((bool)currentPages)
+		if (currentPages)
 		{
 			// Stop any running tween before resetting, or it would keep moving the hidden pages.
 			iTween.Stop(currentPages.gameObject);
@@ -53,10 +52,10 @@ public class PagePanelManager : MonoBehaviour
 			// units apart.
 			if (i > 0)
 			{
-				GameObject gameObject = (GameObject)Object.Instantiate(paginationMark);
-				gameObject.transform.parent = paginationMark.transform.parent;
-				gameObject.transform.localPosition = paginationMark.transform.localPosition + new Vector3(42f * i, 0f, 0f);
-				paginationMarks.Add(gameObject);
+				GameObject newMark = (GameObject)Object.Instantiate(paginationMark);
+				newMark.transform.parent = paginationMark.transform.parent;
+				newMark.transform.localPosition = paginationMark.transform.localPosition + new Vector3(42f * i, 0f, 0f);
+				paginationMarks.Add(newMark);
 			}
 		}
 	}

@@ -10,14 +10,12 @@ public class PagePositioner : MonoBehaviour
 	}
 	public void SortPages()
 	{
-		float num = 0f;
-		UISprite[] array = spritePages;
-		foreach (UISprite uISprite in array)
+		foreach (UISprite sprite in spritePages)
 		{
 			// Each sprite is placed 1365 units apart by page number, e.g. page 2 at x = 2730; y
 			// and z are kept. Each sprite needs a Page component.
-			num = 1365f * uISprite.gameObject.GetComponent<Page>().pageNumber;
-			uISprite.transform.localPosition = new Vector3(num, uISprite.transform.localPosition.y, uISprite.transform.localPosition.z);
+			float x = 1365f * sprite.gameObject.GetComponent<Page>().pageNumber;
+			sprite.transform.localPosition = new Vector3(x, sprite.transform.localPosition.y, sprite.transform.localPosition.z);
 		}
 	}
 }

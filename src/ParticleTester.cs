@@ -6,12 +6,12 @@ public class ParticleTester : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Q))
 		{
 			// Q moves right 10 units and plays; W moves back 10 units and stops.
-			base.transform.position += new Vector3(10f, 0f, 0f);
+			transform.position += new Vector3(10f, 0f, 0f);
 			GetComponent<ParticleSystem>().Play();
 		}
 		if (Input.GetKeyDown(KeyCode.W))
 		{
-			base.transform.position += new Vector3(-10f, 0f, 0f);
+			transform.position += new Vector3(-10f, 0f, 0f);
 			GetComponent<ParticleSystem>().Stop();
 		}
 	}

@@ -13,10 +13,9 @@ public class PathEditor : MonoBehaviour
 		// Rebuilt from the node transforms on every gizmo draw, so GetNodes returns the last drawn
 		// positions.
 		nodes.Clear();
-		Transform[] array = nodeArray;
-		foreach (Transform transform in array)
+		foreach (Transform node in nodeArray)
 		{
-			nodes.Add(transform.transform.position);
+			nodes.Add(node.position);
 		}
 		// DrawPath is skipped when there are no nodes.
 		if (nodes.Count > 0)
