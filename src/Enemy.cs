@@ -117,8 +117,7 @@ public class Enemy :MonoBehaviour {
 				RaycastHit hit = new RaycastHit();
 				// The ray hits only layer 16, up to 500 units down; a miss or a non-Ground hit
 				// leaves the position unchanged.
-				int layerMask1 = 16;
-				int layerMask = 1 << layerMask1;
+				int layerMask = 1 << 16;
 				//set the x and y position to the puppeteer (navigation) and sets their y position to the
 				//terrain hit height
 				if(Physics.Raycast(puppeteer.transform.position,Vector3.down,out hit, 500, layerMask))
@@ -159,8 +158,6 @@ public class Enemy :MonoBehaviour {
 	void RunAway(){
 		if(!runningAway){
 			//if not already leaving, set the parameters to run away
-			Vector3 back = Vector3.forward * -1.0f;
-			back.y = 100;
 			runningAway = true;
 			// The retreat uses a fixed speed of 10, whatever runSpeed is.
 			iTween.MoveTo(puppeteer,iTween.Hash("position",spawnPoint,"easetype",iTween.EaseType.linear,"speed",10.0f));
@@ -179,8 +176,7 @@ public class Enemy :MonoBehaviour {
 		//update his map postion which will be attached to the puppeteer
 		if(updateTimer == 0){
 			RaycastHit hit = new RaycastHit();
-			int layerMask1 = 16;
-			int layerMask = 1 << layerMask1;
+			int layerMask = 1 << 16;
 
 			if(Physics.Raycast(puppeteer.transform.position,Vector3.down,out hit, 500, layerMask))
 				if(hit.collider.gameObject.tag == "Ground" ){

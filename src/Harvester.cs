@@ -239,9 +239,8 @@ public class Harvester : MonoBehaviour {
 					spawnPoint.y = 200f;
 					RaycastHit pointHit;
 					pointHit = new RaycastHit();
-					int theLayerthis = 16;
-					theLayerthis = (1 << theLayerthis);
-					if (Physics.Raycast(spawnPoint, -Vector3.up, out pointHit, 500, theLayerthis)){
+					int layerMask = 1 << 16;
+					if (Physics.Raycast(spawnPoint, -Vector3.up, out pointHit, 500, layerMask)){
 						if (pointHit.collider.gameObject.tag == "Ground"){
 							spawnPoint = pointHit.point;
 							GameObject newEnemy;

@@ -163,12 +163,12 @@ public class PlaneController : MonoBehaviour {
 		float angle = Vector3.Angle(Vector3.up, collisionModel.transform.forward);
 		// angle/90 is 0 with the nose straight up, 1 when level and 2 straight down. With throttle
 		// 10 and multiplier 0.02, level flight targets 0.2.
-		float num4 = angle / 90f;
-		float num5 = this.throttleMutiplier * num4;
+		float angleRatio = angle / 90f;
+		float throttleFactor = this.throttleMutiplier * angleRatio;
 		// Thrust only rises here. A target at or below the current thrust leaves it unchanged.
-		if ((this.throttle * num5) >= this.thrust)
+		if ((this.throttle * throttleFactor) >= this.thrust)
 		{
-			this.thrust = Mathf.SmoothStep(this.thrust, this.throttle * num5, this.accelerationRate * Time.deltaTime);
+			this.thrust = Mathf.SmoothStep(this.thrust, this.throttle * throttleFactor, this.accelerationRate * Time.deltaTime);
 		}
 		
 		speed = this.thrust * GameManager.planeSpeed;
@@ -194,10 +194,10 @@ public class PlaneController : MonoBehaviour {
 			Vector3 pos = transform.position;
 			pos.y += 200f;
 			int buildingsLayer = 16;
-			int i1 = 1 << buildingsLayer;
+			int buildingsMask = 1 << buildingsLayer;
 			int hillsLayer = 17;
-			int i2 = 1 << hillsLayer;
-			int mask = i1 | i2;
+			int hillsMask = 1 << hillsLayer;
+			int mask = buildingsMask | hillsMask;
 			if (Physics.Raycast(pos, Vector3.down, out hit, 500f, mask))
 			{
 				if (hit.collider.gameObject.tag == "Ground" || hit.collider.gameObject.tag == "Building")
@@ -264,10 +264,10 @@ public class PlaneController : MonoBehaviour {
 			Vector3 pos2 = transform.position;
 			pos2.y += 200f;
 			int buildingsLayer = 16;
-			int i1 = 1 << buildingsLayer;
+			int buildingsMask = 1 << buildingsLayer;
 			int hillsLayer = 17;
-			int i2 = 1 << hillsLayer;
-			int mask = i1 | i2;
+			int hillsMask = 1 << hillsLayer;
+			int mask = buildingsMask | hillsMask;
 			if (Physics.Raycast(pos2, Vector3.down, out hit, 500f, mask))
 			{
 				if (hit.collider.gameObject.tag == "Ground" || hit.collider.gameObject.tag == "Building")
@@ -372,21 +372,21 @@ public class PlaneController : MonoBehaviour {
 		
 		float finalRoll = 0f;
 		
-		float roll2 = 0f;
+		float stickY = 0f;
 		
-		float pitch2 = 0f;		
+		float stickX = 0f;		
 		
 		// The axes are swapped: vertical stick position drives pitch, horizontal drives roll. Each
 		// is centred on 0.5 and inverted. Pitch spans ±25 before the clamp, so only the downward
 		// side is limited, to -8. Roll spans ±50.
-		roll2 = (JoyStickManager.reticlePos.y - 0.5f) * -1;
-		pitch2 = (JoyStickManager.reticlePos.x - 0.5f) * -1;
+		stickY = (JoyStickManager.reticlePos.y - 0.5f) * -1;
+		stickX = (JoyStickManager.reticlePos.x - 0.5f) * -1;
 		
-		finalRoll = roll2 * 100;
+		finalRoll = stickY * 100;
 		
-		pitch = roll2 * 50;
+		pitch = stickY * 50;
 				pitch = Mathf.Clamp(pitch, -8f, 30f);
-		roll = pitch2 * 100;
+		roll = stickX * 100;
 		
 		if(transform.position.y > 4010f)
 			finalRoll = Mathf.Clamp(finalRoll, 0, 100f);
