@@ -36,17 +36,15 @@ public class Bullet : MonoBehaviour {
 		//if enemy bullet then have it slowly accelerate to the plane
 		if(enemyBullet){
 			float distance = Vector3.Distance(this.transform.position,PlaneController.position);
-			float initialSpeed = enemyBulletSpeed;
 			// Fraction of the remaining gap covered per second, e.g. speed 20 at distance 100
 			// gives 0.2.
-			float scale = initialSpeed / distance;
-			distance = scale;
+			float scale = enemyBulletSpeed / distance;
 			Vector3 difference = PlaneController.position - this.transform.position;
-			this.transform.position += difference * distance * Time.deltaTime;
+			this.transform.position += difference * scale * Time.deltaTime;
 			// Below 0.3 of the gap per frame the bullet steps a second time; otherwise the speed
 			// becomes 75 for later frames.
-			if(distance * Time.deltaTime < 0.3f){
-				this.transform.position += difference * distance * Time.deltaTime;
+			if(scale * Time.deltaTime < 0.3f){
+				this.transform.position += difference * scale * Time.deltaTime;
 			}else{
 				enemyBulletSpeed = 75.0f;
 			}
