@@ -13,14 +13,15 @@ public class PageDragger : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pages sit 1365 units apart, as PagePositioner lays them; the snap stays within the set.
+	/// Pages sit spacer units apart, as PagePositioner lays them; the snap stays within the set.
 	/// </summary>
 	void OnPress(bool isDown){
 		if(isDown)
 			return;
-		int lastPage = pages.GetComponent<PagePositioner>().spritePages.Length - 1;
-		currentPageNumber = Mathf.Clamp(Mathf.RoundToInt(-pages.transform.localPosition.x / 1365f), 0, lastPage);
-		Vector3 snapPosition = new Vector3(-1365f * currentPageNumber, pages.transform.localPosition.y, pages.transform.localPosition.z);
+		PagePositioner positioner = pages.GetComponent<PagePositioner>();
+		int lastPage = positioner.spritePages.Length - 1;
+		currentPageNumber = Mathf.Clamp(Mathf.RoundToInt(-pages.transform.localPosition.x / positioner.spacer), 0, lastPage);
+		Vector3 snapPosition = new Vector3(-positioner.spacer * currentPageNumber, pages.transform.localPosition.y, pages.transform.localPosition.z);
 		iTween.MoveTo(pages, iTween.Hash("position", snapPosition, "time", 0.3f, "islocal", true));
 	}
 }
